@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the overhead poles, which are the children of this object, only for the engine indices
+/// listed below. It hides poles that are far from the train.
+/// </summary>
+public class TramPolesController : MonoBehaviour
+{
+
+    public TrainController Trains;
+    public double CullDistance = 200;
+
+    // Use this for initialization
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        Debug.Log(Trains.SelectedEngine);
+
+        if (Trains.SelectedEngine == 18 || Trains.SelectedEngine == 27 || Trains.SelectedEngine == 39 || Trains.SelectedEngine == 43 ||
+            Trains.SelectedEngine == 44 || Trains.SelectedEngine == 3 || Trains.SelectedEngine == 8)
+        {
+
+            // Every pole is activated first, so the early return below leaves all of them visible.
+            foreach (Transform child in this.transform)
+                child.gameObject.SetActive(true);
+
+            // systemMemorySize is in megabytes, so this branch matches 512 MB or less.
+            if (SystemInfo.systemMemorySize < (1024 / 2)+1)
+            {
+                CullDistance = CullDistance / 1.5f;
+                return;
+            }
+
+            foreach (Transform child in this.transform)
+            {
+                float dist = Vector3.Distance(Trains.transform.position, child.position);
+                // A pole exactly at CullDistance stays visible.
+                if (dist > CullDistance)
+                {
+                    child.gameObject.SetActive(false);
+                }
+                else
+                {
+                    child.gameObject.SetActive(true);
+                }
+            }
+
+
+        }
+        else
+        {
+            foreach (Transform child in this.transform)
+                child.gameObject.SetActive(false);
+        }
+	}
+}
