@@ -1419,6 +1419,7 @@ public class TrainController : MonoBehaviour {
         // Every set is hidden before one is shown, so switching never leaves two consists visible.
         HideCars(FreightCars);
         HideCars(X72500);
+        HideCars(X73500);
         HideCars(RussianCoachesBlue);
         HideCars(RussianCoachesGreen);
         HideCars(RussianCoachesYellow);
