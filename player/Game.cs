@@ -72,7 +72,7 @@ public class Game
     static string Press(string target)
     {
         bool shown = PlayerLoop.Objects().Any(g => g.activeInHierarchy && g.GetComponent<Button>() != null && g.GetComponent<Button>().onClick == target);
-        if (!shown) return "no button on screen for " + target;
+        if (!shown) return "no button on screen for " + target + "\n";
         string[] parts = target.Split('.');
         Type type = typeof(TrainController).Assembly.GetType(parts[0]);
         Component script = PlayerLoop.Objects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).Where(c => c != null)

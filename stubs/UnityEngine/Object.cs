@@ -46,6 +46,7 @@ namespace UnityEngine
             GameObject go = original as GameObject;
             if (go == null) return original.CloneFields();
             GameObject copy = go.CloneTree(null);
+            copy.name = go.name + "(Clone)";
             PlayerLoop.Wake(copy);
             return copy;
         }
@@ -54,10 +55,9 @@ namespace UnityEngine
         {
             GameObject go = original as GameObject;
             if (go == null) return Instantiate(original);
-            GameObject copy = go.CloneTree(null);
+            GameObject copy = (GameObject)Instantiate(go);
             copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
-            PlayerLoop.Wake(copy);
             return copy;
         }
 
