@@ -222,6 +222,8 @@ public static class Scenes
         tc.CameraMain.gameObject.SetActive(!opposite);
         foreach (Transform holder in new[] { tc.CabTextures, tc.AllCabs })
             for (int i = 0; i < 2; i++) Model(holder.name + "Part" + i, holder);
+        tc.GroundCamera.transform.parent = null;
+        tc.GroundCamera.transform.position = new Vector3(400, 2, -30);
         tc.GroundCamera.gameObject.AddComponent<GroundCamera>().target = train.transform;
         if (!opposite)
         {
