@@ -195,7 +195,9 @@ public class DrivingTests : Session
         Route("Desert");
         Run("key c");
         Assert.Equal(new[] { "cars CPRailBoxCars" }, ShownCars(Screen()));
-        do Run("key c"); while (Train.CarIndex != 28);
+        var seen = new System.Collections.Generic.List<int>();
+        do { Run("key c"); seen.Add(Train.CarIndex); } while (Train.CarIndex != 28);
+        Assert.Equal(new[] { 22, 23, 26, 27, 28 }, seen.Skip(seen.Count - 5));
         Assert.Equal(new[] { "cars X73500" }, ShownCars(Screen()));
         Run("key c");
         Assert.Equal(new[] { "cars WagonBlue" }, ShownCars(Screen()));
@@ -255,6 +257,30 @@ public class DrivingTests : Session
         Assert.Equal(3, TrainController.Crashes);
         Assert.DoesNotContain("Derailed", Screen());
         Assert.Equal(1f, Train.Carts[0].Speed);
+    }
+
+    [Theory]
+    [InlineData("Port of Call", false)]
+    [InlineData("Desert", true)]
+    public void EachRouteAllowsItsOwnAngleAtTopSpeed(string route, bool onTrack)
+    {
+        Route(route);
+        Run("press ConnectionController.ToggleTrack");
+        Run(Repeat("key d", 40));
+        Run("wait 4");
+        Assert.Equal("UpperTrack", Train.SplineCurvy.Spline.name);
+        Assert.Equal(onTrack, Train.SplineCurvy.enabled);
+    }
+
+    [Fact]
+    public void CartsFollowTheTenderWhenTheEngineHasOne()
+    {
+        Route("Desert");
+        Run("key w", "key w", "key w");
+        Run(Repeat("key d", 10));
+        Run("wait 1");
+        Assert.Equal(8.65f, Train.SplineCurvy.Distance - Train.TenderController.Distance, 3);
+        Assert.Equal(7.75f, Train.TenderController.Distance - Train.Carts[0].Distance, 3);
     }
 
     [Fact]
