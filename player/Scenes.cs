@@ -309,6 +309,8 @@ public static class Scenes
         Transform ui = canvasObject.transform;
         GameObject slider = Make("SpeedSlider", ui);
         Slider speedSlider = slider.AddComponent<Slider>();
+        speedSlider.minValue = -40;
+        speedSlider.maxValue = 40;
         foreach (string part in new[] { "Background", "Fill", "Handle" }) Make(part, slider.transform).AddComponent<Image>();
         GameObject buttonSpeed = Make("ButtonSpeed", ui);
         UIButton("FasterButton", buttonSpeed.transform, "TrainController.GoFaster");
