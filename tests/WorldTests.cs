@@ -128,12 +128,14 @@ public class WorldTests : Session
         Route("Desert");
         Transform houses = Find("Houses").transform;
         Assert.All(Enumerable.Range(0, 3), i => Assert.False(houses.GetChild(i).renderer.enabled));
-        Mesh brick = houses.GetChild(3).GetComponent<MeshFilter>().sharedMesh;
-        Assert.Equal("Brick", houses.GetChild(3).renderer.material.name);
+        Transform[] combined = Enumerable.Range(3, 2).Select(i => houses.GetChild(i)).OrderBy(t => t.renderer.material.name).ToArray();
+        Assert.Equal(new[] { "Combined mesh", "Combined mesh" }, combined.Select(t => t.name));
+        Mesh brick = combined[0].GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal("Brick", combined[0].renderer.material.name);
         Assert.Equal(8, brick.vertices.Length);
         Assert.Equal(new Vector3(120, 0, -50), brick.vertices[4]);
         Assert.Equal(new[] { 0, 2, 1, 2, 3, 1, 4, 6, 5, 6, 7, 5 }, brick.triangles);
-        Assert.Equal(4, houses.GetChild(4).GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        Assert.Equal(4, combined[1].GetComponent<MeshFilter>().sharedMesh.vertices.Length);
 
         GameObject signals = Find("Signals");
         SkinnedMeshRenderer skinned = signals.GetComponent<SkinnedMeshRenderer>();
