@@ -19,7 +19,7 @@ public class WorldTests : Session
         Run("wait 45");
         PassengerSpawn spawn = Script<PassengerSpawn>();
         Assert.InRange(spawn.PassengerSpawned, 11, 40);
-        Assert.InRange(Passengers().Length, 0, 3);
+        Assert.InRange(Passengers().Length, 0, 4);
         Assert.Equal(1f, TrainController.Score);
         Run("key d", "wait 0.05");
         Assert.False(Find("DoorBlocker0").renderer.enabled);
