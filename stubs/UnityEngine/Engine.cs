@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<string> keysDown = new HashSet<string>();
         internal static bool mouseDown;
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         // Unity's name for a key: "space", "a", "1", "left alt", "up" ...
         public static string KeyName(KeyCode key)
@@ -59,11 +58,8 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 
-        public static float GetAxis(string axisName)
-        {
-            float value;
-            return axes.TryGetValue(axisName, out value) ? value : 0f;
-        }
+        // The player feeds no mouse movement.
+        public static float GetAxis(string axisName) { return 0f; }
     }
 
     public static class SleepTimeout

@@ -17,7 +17,6 @@ namespace UnityEngine
         public GUIStyle button = new GUIStyle();
         public GUIStyle box = new GUIStyle();
         public GUIStyle textArea = new GUIStyle();
-        public GUIStyle label = new GUIStyle();
     }
 
     public static class GUI

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
     }
 
     public struct Vector3
@@ -23,7 +22,6 @@ namespace UnityEngine
         public Vector3 normalized { get { float m = magnitude; return m > 1e-6f ? this / m : zero; } }
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 
@@ -212,7 +210,6 @@ namespace UnityEngine
         public static float Acos(float f) { return (float)System.Math.Acos(f); }
         public static float Abs(float f) { return System.Math.Abs(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     }
 

@@ -119,7 +119,6 @@ namespace UnityEngine
             }
             Input.keysDown.Clear();
             Input.mouseDown = false;
-            Input.axes.Clear();
             GUI.click = null;
             if (pendingLevel.HasValue)
             {
@@ -136,12 +135,6 @@ namespace UnityEngine
         {
             GUI.click = text;
             Input.mouseDown = true;
-        }
-
-        public static void MoveMouse(float x, float y)
-        {
-            Input.axes["Mouse X"] = x;
-            Input.axes["Mouse Y"] = y;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
