@@ -55,7 +55,7 @@ public class Game
             case "screen":
                 return Screen();
             default:
-                return "unknown command: " + line;
+                return "unknown command: " + line + "\n";
         }
         PlayerLoop.Step(FrameTime);
         return "";
@@ -90,10 +90,21 @@ public class Game
         foreach (string call in GUI.drawn) s.AppendLine("gui " + call);
         GameObject canvas = PlayerLoop.Objects().FirstOrDefault(g => g.GetComponent<Canvas>() != null);
         if (canvas != null) Widgets(canvas.transform, s);
+        if (canvas != null) s.AppendLine("canvas camera " + (canvas.GetComponent<Canvas>().worldCamera ? canvas.GetComponent<Canvas>().worldCamera.name : "none"));
         foreach (GameObject go in PlayerLoop.Objects().Where(g => g.activeInHierarchy))
         {
             Camera camera = go.GetComponent<Camera>();
-            if (camera != null && camera.enabled) s.AppendLine("camera " + go.name);
+            if (camera != null && camera.enabled)
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera {0} far {1} {2} at {3} facing {4}", go.name, camera.farClipPlane, camera.renderingPath, go.transform.position, go.transform.forward));
+        }
+        s.AppendLine("quality " + QualitySettings.GetQualityLevel());
+        if (Terrain.activeTerrain != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "terrain basemap {0}", Terrain.activeTerrain.basemapDistance));
+        foreach (GameObject go in PlayerLoop.Objects().Where(g => g.activeInHierarchy))
+        {
+            GUIText guiText = go.GetComponent<GUIText>();
+            GUITexture guiTexture = go.GetComponent<GUITexture>();
+            if (guiText != null && guiText.enabled) s.AppendLine("guitext " + go.name + ": " + guiText.text);
+            if (guiTexture != null && guiTexture.enabled) s.AppendLine("guitexture " + go.name + " " + guiTexture.pixelInset);
         }
         TrainController train = Find<TrainController>();
         if (train != null)
@@ -109,8 +120,12 @@ public class Game
                 s.AppendLine(string.Format(CultureInfo.InvariantCulture, "walker {0} on {1} at {2:F1} speed {3:F1}{4}", go.name, w.Spline ? w.Spline.name : "-", w.Distance, w.Speed, w.enabled ? "" : " (off the track)"));
             Light light = go.GetComponent<Light>();
             if (light != null && light.enabled) s.AppendLine("light " + go.name);
+            if (go.GetComponent<PassengerDeSpawn>() != null) s.AppendLine("passenger " + go.name + " at " + go.transform.position);
+            if (go.GetComponent<FlagOffset>() != null) s.AppendLine("flag " + go.name + " at " + go.transform.position);
         }
-        s.AppendLine("sky " + (RenderSettings.skybox ? RenderSettings.skybox.name : "none") + ", fog " + (RenderSettings.fog ? "on " + RenderSettings.fogColor : "off"));
+        GUIController gui = Find<GUIController>();
+        s.AppendLine("sky " + (RenderSettings.skybox ? RenderSettings.skybox.name : "none") + ", fog " + (RenderSettings.fog ? "on " + RenderSettings.fogColor : "off")
+            + (gui != null ? ", rain " + (gui.Rain.gameObject.activeInHierarchy ? "on" : "off") : ""));
         return s.ToString();
     }
 

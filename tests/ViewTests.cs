@@ -6,7 +6,8 @@ public class ViewTests : Session
 {
     static string CameraLabel { get { return Script<GUIController>().CameraText.text; } }
 
-    static string[] Cameras(string screen) { return screen.Split('\n').Where(l => l.StartsWith("camera ")).ToArray(); }
+    // The cameras that are on, by name.
+    static string[] Cameras(string screen) { return screen.Split('\n').Where(l => l.StartsWith("camera ")).Select(l => string.Join(" ", l.Split(' ').Take(2))).ToArray(); }
 
     [Fact]
     public void ChangeCameraCyclesInsideRearGroundFrontAndOutside()

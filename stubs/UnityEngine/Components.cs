@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: cameras, lights, sound, animation, physics bodies, renderers,
-// meshes and assets, kept as plain data with no renderer, physics or sound behind them.
+// meshes and assets, kept as plain data with no renderer, physics or sound behind them (the
+// frame loop only moves a body that is not kinematic by its velocity).
 using System;
 using System.Collections;
 using System.Collections.Generic;

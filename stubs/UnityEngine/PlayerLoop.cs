@@ -86,8 +86,8 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
         }
 
-        // Runs one frame: Start where due, then FixedUpdate, Update, coroutines, OnGUI and
-        // delayed destroys; a requested scene is loaded at the end.
+        // Runs one frame: Start where due, then FixedUpdate, moving bodies, Update, coroutines,
+        // OnGUI and delayed destroys; a requested scene is loaded at the end.
         public static void Step(float seconds)
         {
             frameCount++;
@@ -101,9 +101,13 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
-            foreach (string method in new[] { "FixedUpdate", "Update" })
-                foreach (MonoBehaviour b in behaviours)
-                    if (Running(b) && b.started) Call(b, method);
+            foreach (MonoBehaviour b in behaviours)
+                if (Running(b) && b.started) Call(b, "FixedUpdate");
+            // The only physics: a body that is not kinematic moves by its velocity.
+            foreach (GameObject g in objects.Where(g => g.activeInHierarchy))
+                if (g.rigidbody != null && !g.rigidbody.isKinematic) g.transform.position += g.rigidbody.velocity * Time.deltaTime;
+            foreach (MonoBehaviour b in behaviours)
+                if (Running(b) && b.started) Call(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
