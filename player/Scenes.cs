@@ -220,6 +220,7 @@ public static class Scenes
         }).ToArray();
         Fill(tc, "SubwayStart", "SubwayExit", "StationTriggers");
         tc.CameraMain.gameObject.SetActive(!opposite);
+        tc.BottomSteam.gameObject.SetActive(false);
         foreach (Transform holder in new[] { tc.CabTextures, tc.AllCabs })
             for (int i = 0; i < 2; i++) Model(holder.name + "Part" + i, holder);
         tc.GroundCamera.transform.parent = null;
@@ -259,11 +260,16 @@ public static class Scenes
         CurvySpline upper = Track("UpperTrack", false, new[] { new Vector3(500, 0, 0), new Vector3(550, 0, 6), new Vector3(650, 0, 6), new Vector3(700, 0, 0) });
         Join(main.transform.GetChild(2), upper.transform.GetChild(0), "MainTrack UpperTrack");
         Join(upper.transform.GetChild(3), main.transform.GetChild(3), "");
+        Join(upper.transform.GetChild(0), main.transform.GetChild(2), "");
         CurvySpline other = Track("OppositeTrack", true, new[] { new Vector3(0, 0, -200), new Vector3(1000, 0, -200), new Vector3(1000, 0, -300), new Vector3(0, 0, -300) });
 
         // The player's train, its walkers under the ConnectionController.
         GameObject trains = Make("Trains");
         TrainController tc = BuildTrain(trains.transform, "Train", main, 150, 0, false);
+        // The station camera stands at the station beside the train's start, facing the track.
+        tc.StationCamera1.transform.parent = null;
+        tc.StationCamera1.transform.position = new Vector3(350, 2, -12);
+        tc.StationCamera1.transform.rotation = Quaternion.LookRotation(Vector3.forward);
         if (level == "City")
         {
             tc.SubwayStart = At(Make("SubwayStart"), 1000, 300).transform;
@@ -294,13 +300,14 @@ public static class Scenes
         crash.Car0 = tc.Carts[0].gameObject;
         crash.TrainInformation = trainInfo;
         Fill(crash, "CarsWalker", "Engine");
-        EngineManager engineManager = trainObject.AddComponent<EngineManager>();
-        engineManager.TrainLights = Enumerable.Range(0, 2).Select(i =>
-        {
-            Light light = Make("TrainLight" + i, trainObject.transform, "TrainLight").AddComponent<Light>();
-            light.enabled = false;
-            return light;
-        }).ToArray();
+        // Each engine holds its own lights, off until night.
+        foreach (Transform engine in tc.Engines)
+            engine.gameObject.AddComponent<EngineManager>().TrainLights = Enumerable.Range(0, 2).Select(i =>
+            {
+                Light light = Make("TrainLight" + i, engine, "TrainLight").AddComponent<Light>();
+                light.enabled = false;
+                return light;
+            }).ToArray();
 
         // The canvas and its controls.
         GameObject canvasObject = Make("Canvas");

@@ -110,9 +110,12 @@ public class ViewTests : Session
     public void NTogglesNightAndTheLightsFollowTheButtonAndAlt()
     {
         Route("Desert");
-        Light trainLight = Train.GetComponent<EngineManager>().TrainLights[0];
+        Light trainLight = Train.Engines[Train.SelectedEngine].GetComponent<EngineManager>().TrainLights[0];
         Run("key n");
         Assert.Equal("nightMaterial", RenderSettings.skybox.name);
+        Assert.True(trainLight.enabled);
+        Run("press GUIController.ChangeEngine");
+        trainLight = Train.Engines[Train.SelectedEngine].GetComponent<EngineManager>().TrainLights[0];
         Assert.True(trainLight.enabled);
         Run("key n");
         Assert.Equal("rainMaterial", RenderSettings.skybox.name);
