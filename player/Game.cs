@@ -45,6 +45,10 @@ public class Game
                 string failure = Press(argument);
                 if (failure != null) return failure;
                 break;
+            case "mouse":
+                float[] move = argument.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                PlayerLoop.MoveMouse(move[0], move[1]);
+                break;
             case "slider":
                 Find<GUIController>().SpeedSlider.value = float.Parse(argument, CultureInfo.InvariantCulture);
                 break;

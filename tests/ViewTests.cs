@@ -151,7 +151,7 @@ public class ViewTests : Session
     }
 
     [Fact]
-    public void ControlsHideAfterFiveSecondsAndComeBackOnATap()
+    public void ControlsHideAfterFiveSecondsAndComeBackOnATapOrAMouseMove()
     {
         Route("Desert");
         Run("wait 4.5");
@@ -160,6 +160,12 @@ public class ViewTests : Session
         Assert.DoesNotContain("ui ", Screen());
         Assert.StartsWith("no button on screen", Run("press GUIController.ChangeCamera"));
         Run("click tap");
+        Assert.Contains("ui button CameraButton", Screen());
+        Run("wait 5.5");
+        Assert.DoesNotContain("ui ", Screen());
+        Run("mouse 0 1");
+        Assert.Contains("ui button CameraButton", Screen());
+        Run("wait 4", "mouse 1 0", "wait 2");
         Assert.Contains("ui button CameraButton", Screen());
     }
 }

@@ -36,6 +36,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<string> keysDown = new HashSet<string>();
         internal static bool mouseDown;
+        internal static float mouseX, mouseY;
 
         // Unity's name for a key: "space", "a", "1", "left alt", "up" ...
         public static string KeyName(KeyCode key)
@@ -58,8 +59,8 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 
-        // The player feeds no mouse movement.
-        public static float GetAxis(string axisName) { return 0f; }
+        // The mouse's movement in this frame; no other axis is fed.
+        public static float GetAxis(string axisName) { return axisName == "Mouse X" ? mouseX : axisName == "Mouse Y" ? mouseY : 0f; }
     }
 
     public static class SleepTimeout

@@ -123,6 +123,7 @@ namespace UnityEngine
             }
             Input.keysDown.Clear();
             Input.mouseDown = false;
+            Input.mouseX = Input.mouseY = 0;
             GUI.click = null;
             if (pendingLevel.HasValue)
             {
@@ -134,6 +135,12 @@ namespace UnityEngine
 
         // Input for the next frame.
         public static void PressKey(string name) { Input.keysDown.Add(name); }
+
+        public static void MoveMouse(float dx, float dy)
+        {
+            Input.mouseX = dx;
+            Input.mouseY = dy;
+        }
 
         public static void Click(string text)
         {
