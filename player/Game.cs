@@ -93,8 +93,12 @@ public class Game
         s.AppendLine("scene " + Application.loadedLevel + " " + Application.loadedLevelName);
         foreach (string call in GUI.drawn) s.AppendLine("gui " + call);
         GameObject canvas = PlayerLoop.Objects().FirstOrDefault(g => g.GetComponent<Canvas>() != null);
-        if (canvas != null) Widgets(canvas.transform, s);
-        if (canvas != null) s.AppendLine("canvas camera " + (canvas.GetComponent<Canvas>().worldCamera ? canvas.GetComponent<Canvas>().worldCamera.name : "none"));
+        if (canvas != null)
+        {
+            Widgets(canvas.transform, s);
+            Camera worldCamera = canvas.GetComponent<Canvas>().worldCamera;
+            s.AppendLine("canvas camera " + (worldCamera ? worldCamera.name : "none"));
+        }
         foreach (GameObject go in PlayerLoop.Objects().Where(g => g.activeInHierarchy))
         {
             Camera camera = go.GetComponent<Camera>();
