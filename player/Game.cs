@@ -82,8 +82,11 @@ public class Game
         Component script = PlayerLoop.Objects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).Where(c => c != null)
             .OrderBy(c => c.tag == "Player" ? 0 : 1).First();
         PlayerLoop.Click(null);
-        try { type.GetMethod(parts[1]).Invoke(script, null); }
-        catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
+        PlayerLoop.buttonClick = () =>
+        {
+            try { type.GetMethod(parts[1]).Invoke(script, null); }
+            catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
+        };
         return null;
     }
 

@@ -19,6 +19,8 @@ namespace UnityEngine
         internal static double time;
         internal static int? pendingLevel;
         public static bool quit;
+        // A UI button's click, sent in the frame's Update as the event system would send it.
+        public static Action buttonClick;
         public static int frameCount { get; private set; }
 
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -86,8 +88,8 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
         }
 
-        // Runs one frame: Start where due, then FixedUpdate, moving bodies, Update, coroutines,
-        // OnGUI and delayed destroys; a requested scene is loaded at the end.
+        // Runs one frame: Start where due, then FixedUpdate, moving bodies, a button click, Update,
+        // coroutines, OnGUI and delayed destroys; a requested scene is loaded at the end.
         public static void Step(float seconds)
         {
             frameCount++;
@@ -106,6 +108,9 @@ namespace UnityEngine
             // The only physics: a body that is not kinematic moves by its velocity.
             foreach (GameObject g in objects.Where(g => g.activeInHierarchy))
                 if (g.rigidbody != null && !g.rigidbody.isKinematic) g.transform.position += g.rigidbody.velocity * Time.deltaTime;
+            Action click = buttonClick;
+            buttonClick = null;
+            if (click != null) click();
             foreach (MonoBehaviour b in behaviours)
                 if (Running(b) && b.started) Call(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
