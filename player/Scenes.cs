@@ -460,6 +460,8 @@ public static class Scenes
         }
         houses.AddComponent<CombineChildren>();
         GameObject signals = Make("Signals");
+        signals.AddComponent<MeshFilter>().sharedMesh = Quad("GantryMesh");
+        signals.AddComponent<MeshRenderer>().material = Asset<Material>("SignalLamp");
         for (int i = 0; i < 2; i++)
         {
             GameObject signal = At(Make("Signal" + i, signals.transform), 600 + 50 * i, -10);

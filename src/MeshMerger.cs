@@ -112,6 +112,10 @@ public class MeshMerger : MonoBehaviour {
         finalMesh.triangles = indices;
         finalMesh.bindposes = bindPoses;
         
+        // A GameObject holds one renderer, so this object's own MeshRenderer, hidden above, gives
+        // way to the skinned one.
+        if (renderer is MeshRenderer)
+            DestroyImmediate(renderer);
         SkinnedMeshRenderer skinnedMeshRenderer = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
         skinnedMeshRenderer.sharedMesh = finalMesh;
         skinnedMeshRenderer.bones = bones;

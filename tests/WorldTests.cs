@@ -139,10 +139,11 @@ public class WorldTests : Session
 
         GameObject signals = Find("Signals");
         SkinnedMeshRenderer skinned = signals.GetComponent<SkinnedMeshRenderer>();
-        Assert.Equal(8, skinned.sharedMesh.vertices.Length);
+        Assert.Same(skinned, signals.renderer);
+        Assert.Equal(12, skinned.sharedMesh.vertices.Length);
         Assert.Equal(4, skinned.sharedMesh.triangles[6]);
         Assert.Equal(1, skinned.sharedMesh.boneWeights[5].boneIndex0);
-        Assert.Equal(new[] { "Signal0", "Signal1" }, skinned.bones.Select(b => b.name));
+        Assert.Equal(new[] { "Signals", "Signal0", "Signal1" }, skinned.bones.Select(b => b.name));
         Assert.Equal("SignalLamp", skinned.material.name);
         Assert.False(Find("Signal0").renderer.enabled);
     }

@@ -53,8 +53,10 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // As in Unity, a GameObject holds one Renderer, and adding a second gives null.
         public Component AddComponent(Type type)
         {
+            if (typeof(Renderer).IsAssignableFrom(type) && renderer != null) return null;
             Component c = (Component)Activator.CreateInstance(type);
             Attach(c);
             if (activeInHierarchy) PlayerLoop.Wake(c);

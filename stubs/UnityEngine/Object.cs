@@ -32,6 +32,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
+        public static void DestroyImmediate(Object obj) { Destroy(obj); }
+
         public static void Destroy(Object obj, float t)
         {
             if (!obj) return;
