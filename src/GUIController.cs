@@ -672,12 +672,12 @@ public class GUIController : MonoBehaviour {
 
 
 	/// <summary>
-	/// When rain is not active the rain skybox with close day fog is chosen; with rain active the
-	/// clear day skybox without fog is used.
+	/// From the clear day skybox (ToggleWeather's step to rain) the rain skybox with close day fog
+	/// is chosen; from any other the clear day skybox without fog is used.
 	/// </summary>
 	void Day()
 	{
-		if (!Rain.gameObject.activeInHierarchy)
+		if (RenderSettings.skybox == dayMaterial)
 		{
 			RenderSettings.skybox = rainMaterial;
 			RenderSettings.fog = true;

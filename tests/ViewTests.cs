@@ -118,8 +118,8 @@ public class ViewTests : Session
         trainLight = Train.Engines[Train.SelectedEngine].GetComponent<EngineManager>().TrainLights[0];
         Assert.True(trainLight.enabled);
         Run("key n");
-        Assert.Equal("rainMaterial", RenderSettings.skybox.name);
-        Assert.True(RenderSettings.fog);
+        Assert.Equal("dayMaterial", RenderSettings.skybox.name);
+        Assert.False(RenderSettings.fog);
         Assert.False(trainLight.enabled);
         Run("press GUIController.ToggleLights");
         Assert.True(trainLight.enabled);
@@ -127,6 +127,8 @@ public class ViewTests : Session
         Assert.False(trainLight.gameObject.activeSelf);
         Run("key right alt");
         Assert.True(trainLight.gameObject.activeSelf);
+        Run("key n");
+        Assert.Equal("nightMaterial", RenderSettings.skybox.name);
     }
 
     [Fact]
