@@ -413,8 +413,9 @@ public class TrainController : MonoBehaviour {
 
     /// <summary>
     /// Records the current speed in StopSpeed and starts a coroutine that steps the speed toward
-    /// zero. BreakesAdjusted is cleared again before the method returns, because the coroutine runs
-    /// on later frames. The flag only blocks a re-entrant call during this call itself.
+    /// zero, in place of any stepping coroutine still running. BreakesAdjusted is cleared again
+    /// before the method returns, because the coroutine runs on later frames. The flag only blocks
+    /// a re-entrant call during this call itself.
     /// </summary>
     public void StopTrain()
     {
@@ -423,6 +424,7 @@ public class TrainController : MonoBehaviour {
             return;
         }
 
+        StopAllCoroutines();
         
         // The speed is truncated toward zero. A train at 0.5 records 0, and StartTrain then does
         // nothing.
@@ -445,7 +447,7 @@ public class TrainController : MonoBehaviour {
         }
         else if (SplineCurvy.Speed < 0)
         {
-            StartCoroutine(FasterWait());
+            StartCoroutine(FasterWait(StopSpeed));
         }
         BreakesAdjusted = false;
 
@@ -464,12 +466,12 @@ public class TrainController : MonoBehaviour {
         BreakesAdjusted = true;
         if (StopSpeed > 0)
         {
-            StartCoroutine(FasterWait());
+            StartCoroutine(FasterWait(StopSpeed));
 
         }
         else if (StopSpeed < 0)
         {
-            StartCoroutine(SlowerWait());
+            StartCoroutine(SlowerWait(StopSpeed));
         }
 
         BreakesAdjusted = false;
@@ -477,24 +479,25 @@ public class TrainController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Lowers the speed by 0.5 every 0.25 s while it is above zero, which is 2 units per second.
-    /// From 20 it takes 40 steps, about 10 s, to reach 0. The loop ends as soon as the speed is 0
-    /// or below.
+    /// Lowers the speed by 0.5 every 0.25 s while it is above the target, zero unless given,
+    /// which is 2 units per second. From 20 it takes 40 steps, about 10 s, to reach 0. The loop
+    /// ends as soon as the speed is at the target or below.
     /// </summary>
-    public IEnumerator SlowerWait()
+    public IEnumerator SlowerWait(float target = 0)
     {
-        while (SplineCurvy.Speed > 0)
+        while (SplineCurvy.Speed > target)
         {
             yield return new WaitForSeconds(0.25f);
             GoSlower(); 
         }
     }
     /// <summary>
-    /// Mirror of SlowerWait: adds 0.5 every 0.25 s for as long as the speed stays below zero.
+    /// Mirror of SlowerWait: adds 0.5 every 0.25 s for as long as the speed stays below the
+    /// target, zero unless given.
     /// </summary>
-    public IEnumerator FasterWait()
+    public IEnumerator FasterWait(float target = 0)
     {
-        while (SplineCurvy.Speed < 0)
+        while (SplineCurvy.Speed < target)
         {
             yield return new WaitForSeconds(0.25f);
             GoFaster();

@@ -132,7 +132,7 @@ public class DrivingTests : Session
     }
 
     [Fact]
-    public void SpaceAndBreaksSlowTheTrainToAStopInEitherDirection()
+    public void SpaceAndBreaksSlowTheTrainToAStopInEitherDirectionAndBreaksStartsItAgain()
     {
         Route("Desert", "Slider=False");
         Run(Repeat("key d", 6));
@@ -145,6 +145,11 @@ public class DrivingTests : Session
         Assert.Equal(-3f, Speed);
         Run("wait 2");
         Assert.Equal(0f, Speed);
+        Run(Repeat("key d", 10));
+        Run("click tap", "press GUIController.Breaks", "wait 0.5", "press GUIController.Breaks", "wait 5");
+        Assert.Equal(0f, Speed);
+        Run("click tap", "press GUIController.Breaks", "wait 5");
+        Assert.Equal(9f, Speed);
     }
 
     static string[] ShownCars(string screen) { return screen.Split('\n').Where(l => l.StartsWith("cars ")).ToArray(); }

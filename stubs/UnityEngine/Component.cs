@@ -45,6 +45,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
+
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -116,7 +116,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
-                else if (frameCount >= c.resumeFrame && time >= c.resumeAt - 1e-6) Resume(c);
+                else if (coroutines.Contains(c) && frameCount >= c.resumeFrame && time >= c.resumeAt - 1e-6) Resume(c);
             }
             GUI.drawn.Clear();
             foreach (MonoBehaviour b in behaviours)
@@ -160,6 +160,8 @@ namespace UnityEngine
             Resume(c);
             return c;
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
 
         static void Resume(Coroutine c)
         {
