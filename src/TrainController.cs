@@ -447,7 +447,7 @@ public class TrainController : MonoBehaviour {
         }
         else if (SplineCurvy.Speed < 0)
         {
-            StartCoroutine(FasterWait(StopSpeed));
+            StartCoroutine(FasterWait());
         }
         BreakesAdjusted = false;
 
