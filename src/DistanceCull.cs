@@ -11,17 +11,15 @@ public class DistanceCull : MonoBehaviour {
 	public Transform StationCamera;
 
 	void Start () {
-	
+
+		// With 512 MB or less, the cull distance is shortened once.
+		if (SystemInfo.systemMemorySize < 513) {
+			CullDistance = CullDistance/1.5;
+		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
-
-		// With 512 MB or less, culling is skipped on every frame.
-		if (SystemInfo.systemMemorySize < 513) {
-			CullDistance = CullDistance/1.5;
-			return;
-		}
 
 		foreach (Transform child in transform) {
 

@@ -19,15 +19,13 @@ public class DistanceRenderer : MonoBehaviour {
 		// Needs an object tagged Player, and replaces any value set in the Inspector.
 		Player = GameObject.FindGameObjectWithTag ("Player").GetComponent<Transform> ();
 
+		if (SystemInfo.systemMemorySize < 513) {
+			CullDistance = CullDistance/1.5;
+		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
-
-		if (SystemInfo.systemMemorySize < 513) {
-			CullDistance = CullDistance/1.5;
-			return;
-		}
 
 		float Distance = Vector3.Distance (Player.position, MyPosition.position);
 

@@ -12,7 +12,12 @@ public class TramPolesController : MonoBehaviour
 
     // Use this for initialization
     void Start () {
-	
+
+        // systemMemorySize is in megabytes, so this branch matches 512 MB or less.
+        if (SystemInfo.systemMemorySize < (1024 / 2)+1)
+        {
+            CullDistance = CullDistance / 1.5f;
+        }
 	}
 	
 	// Update is called once per frame
@@ -24,16 +29,8 @@ public class TramPolesController : MonoBehaviour
             Trains.SelectedEngine == 44 || Trains.SelectedEngine == 3 || Trains.SelectedEngine == 8)
         {
 
-            // Every pole is activated first, so the early return below leaves all of them visible.
             foreach (Transform child in this.transform)
                 child.gameObject.SetActive(true);
-
-            // systemMemorySize is in megabytes, so this branch matches 512 MB or less.
-            if (SystemInfo.systemMemorySize < (1024 / 2)+1)
-            {
-                CullDistance = CullDistance / 1.5f;
-                return;
-            }
 
             foreach (Transform child in this.transform)
             {

@@ -56,5 +56,6 @@ public abstract class Session : IDisposable
         Console.SetOut(console);
         File.Delete(prefs);
         LanguageManager.Instance.ChangeLanguage("en");
+        SystemInfo.deviceMemorySize = 0;
     }
 }

@@ -123,6 +123,22 @@ public class WorldTests : Session
     }
 
     [Fact]
+    public void WithLittleMemorySceneryIsCulledAtTwoThirdsOfTheDistance()
+    {
+        SystemInfo.deviceMemorySize = 512;
+        Route("Desert", "OppositeTrain=False");
+        for (int i = 0; i < 9; i++) Run("key w");
+        Run("wait 1");
+        Assert.Equal(200 / 1.5, Script<DistanceCull>().CullDistance, 3);
+        Assert.False(Find("TreeFar").activeSelf);
+        Assert.False(Find("PoleFar").activeSelf);
+        Assert.False(Find("StationBuilding").renderer.enabled);
+        Run(Enumerable.Repeat("key d", 10).ToArray());
+        Run("wait 12");
+        Assert.False(Find("TreeNear").activeSelf);
+    }
+
+    [Fact]
     public void ChildMeshesAreCombinedByMaterialAndMergedIntoOneSkinnedMesh()
     {
         Route("Desert");

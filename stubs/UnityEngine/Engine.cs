@@ -103,10 +103,12 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        // This machine's memory in megabytes.
+        // A device's memory in megabytes when set, else this machine's.
+        public static int deviceMemorySize;
+
         public static int systemMemorySize
         {
-            get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
+            get { return deviceMemorySize > 0 ? deviceMemorySize : (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
         }
     }
 
