@@ -59,7 +59,7 @@ public class Menu3D : MonoBehaviour
 		// Если у нас не установлен уровень производительности, то скорее всего это первый запуск.
 		// Нужно обязательно установить максимум из возможного.
 		
-		if(!PlayerPrefs.HasKey("PerformanceLevel"))
+		if(!PlayerPrefs.HasKey("PerformanceLevel") && SystemInfo.systemMemorySize > 1024)
 		{
 			QualitySettings.SetQualityLevel(3,false);
 			PlayerPrefs.SetString("PerformanceLevel","High");

@@ -11,6 +11,14 @@ public class MenuTests : Session
         Start();
         Assert.Equal(new[] { "True", "True", "High", "False" }, new[] { Saved("Slider"), Saved("OppositeTrain"), Saved("PerformanceLevel"), Saved("Night") });
         Assert.Equal(3, QualitySettings.GetQualityLevel());
+        SystemInfo.deviceMemorySize = 512;
+        Start();
+        Assert.Equal("Very Low", Saved("PerformanceLevel"));
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
+        SystemInfo.deviceMemorySize = 1024;
+        Start();
+        Assert.Equal("Low", Saved("PerformanceLevel"));
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
         for (int i = 0; i < RouteButtons.Length; i++)
         {
             Start();
