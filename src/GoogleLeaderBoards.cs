@@ -50,7 +50,7 @@ public class GoogleLeaderBoards : MonoBehaviour {
 	{
 		thisLanguageManager = LanguageManager.Instance;
 		Metric = true;
-		if (PlayerPrefs.GetString("Metric") != null)
+		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("Metric")))
 		{
 			if (PlayerPrefs.GetString("Metric") == "True")
 			{

@@ -39,7 +39,7 @@ public class TrainInfo : MonoBehaviour
          //Measurement Type
         Metric = true;
         //Get Settings due to unreliability of WebGL
-        if (PlayerPrefs.GetString("Metric") != null)
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("Metric")))
         {
             // Only the exact, case-sensitive string "True" selects km/h. Any other stored value
             // switches the display to mph.

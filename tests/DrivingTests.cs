@@ -70,11 +70,12 @@ public class DrivingTests : Session
     }
 
     [Theory]
-    [InlineData("True", " Speed: 33 kph")]
-    [InlineData("False", " Speed: 20 mph")]
-    public void SpeedShowsInKphOrMph(string metric, string text)
+    [InlineData(new[] { "Metric=True" }, " Speed: 33 kph")]
+    [InlineData(new[] { "Metric=False" }, " Speed: 20 mph")]
+    [InlineData(new string[0], " Speed: 33 kph")]
+    public void SpeedShowsInKphOrMph(string[] saved, string text)
     {
-        Route("Desert", "Metric=" + metric);
+        Route("Desert", saved);
         Run(Repeat("key d", 10));
         Run("wait 0.05");
         Assert.Contains("ui text SpeedText: " + text + "\n", Screen());

@@ -59,6 +59,8 @@ public class MenuTests : Session
         Assert.Contains("leaderboard LEADERBOARD_ID: 12", Printed());
         Start("DistanceTraveled=100", "Metric=False");
         Assert.Contains("textarea \"Distance:62 mi\"", Screen());
+        Start("DistanceTraveled=100");
+        Assert.Contains("textarea \"Distance:100 km\"", Screen());
     }
 
     [Fact]
