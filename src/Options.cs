@@ -32,27 +32,26 @@ public class Options : MonoBehaviour {
             string lb = PlayerPrefs.GetString("RealSpeed");
             if(lb == "False") RealSpeed = false;
         }
-        // GetString returns an empty string, not null, for a missing key, so this branch always
-        // runs and a first run leaves PerformanceLevel empty, which the quality button shows as
-        // Very Low.
-        if(PlayerPrefs.GetString("PerformanceLevel") != null) {
+        // GetString returns an empty string, not null, for a missing key, so a first run keeps
+        // the Low default.
+        if(!string.IsNullOrEmpty(PlayerPrefs.GetString("PerformanceLevel"))) {
             PerformanceLevel = PlayerPrefs.GetString("PerformanceLevel");
         } else PerformanceLevel = "Low";
 
 
         // Crashes stay at the inspector default unless the stored value is exactly "False".
         if(PlayerPrefs.GetString("CrashesEnabled") != null && (PlayerPrefs.GetString("CrashesEnabled") == "False")) CrashesEnabled = false;
-        // A missing key reads as an empty string, so OppositeTrain, Metric and SliderEnabled all
-        // come out false until "True" has been saved.
+        // A missing key reads as an empty string, which leaves OppositeTrain, Metric and
+        // SliderEnabled at their defaults until a value has been saved.
         if(PlayerPrefs.GetString("OppositeTrain") != null) {
             if(PlayerPrefs.GetString("OppositeTrain") == "True") OppositeTrain = true;
             else OppositeTrain = false;
         }
-        if(PlayerPrefs.GetString("Metric") != null) {
+        if(!string.IsNullOrEmpty(PlayerPrefs.GetString("Metric"))) {
             if(PlayerPrefs.GetString("Metric") == "True") Metric = true;
             else Metric = false;
         }
-        if(PlayerPrefs.GetString("Slider") != null) {
+        if(!string.IsNullOrEmpty(PlayerPrefs.GetString("Slider"))) {
             if(PlayerPrefs.GetString("Slider") == "True") SliderEnabled = true;
             else SliderEnabled = false;
         }
