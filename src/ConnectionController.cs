@@ -44,7 +44,7 @@ public class ConnectionController : MonoBehaviour {
 
 			// A walker more than 130 units from the train is moved onto the train's spline.
 			if(Vector3.Distance(w.transform.position,Train.transform.position) > 130){
-				if( w.Spline != null && w.Spline.name != Train.name )
+				if( w.Spline != null && w.Spline.name != Train.Spline.name )
             		w.Spline = Train.Spline;
 			}
 

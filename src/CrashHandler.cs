@@ -183,9 +183,9 @@ public class CrashHandler : MonoBehaviour {
 
 	void TraverseHierarchy(Transform parent)
 	{
-		// Only mesh objects that are not particle systems get a BoxCollider. Every descendant is
-		// visited.
-		if(parent.gameObject.GetComponent<MeshRenderer>() != null && parent.gameObject.GetComponent<ParticleSystem>() == null) {
+		// Only mesh objects that are not particle systems get a BoxCollider, once over all crashes.
+		// Every descendant is visited.
+		if(parent.gameObject.GetComponent<MeshRenderer>() != null && parent.gameObject.GetComponent<ParticleSystem>() == null && parent.gameObject.GetComponent<BoxCollider>() == null) {
 
 			parent.gameObject.AddComponent<BoxCollider>();
 

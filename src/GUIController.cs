@@ -251,12 +251,12 @@ public class GUIController : MonoBehaviour {
 			IngoreGUIOff = true;
 			GUIOn = true;
 		}
-		else if (Input.GetAxis("Mouse X") > 0.1f)
+		else if (Mathf.Abs(Input.GetAxis("Mouse X")) > 0.1f)
 		{
 			IngoreGUIOff = true;
 			GUIOn = true;
 		}
-		else if (Input.GetAxis("Mouse Y") > 0.1f)
+		else if (Mathf.Abs(Input.GetAxis("Mouse Y")) > 0.1f)
 		{
 			IngoreGUIOff = true;
 			GUIOn = true;

@@ -96,6 +96,8 @@ public class GoogleLeaderBoards : MonoBehaviour {
         }
         else
         {
+            // One polling chain at a time, however often the button is pressed.
+            StopAllCoroutines();
             StartCoroutine(WaitToShowLeaderboard());
         }
 	}

@@ -430,9 +430,8 @@ public class TrainController : MonoBehaviour {
         // nothing.
         StopSpeed = (int) SplineCurvy.Speed;
         BreakesAdjusted = true;
-        // OppositeEngine is assigned in Start on every instance, so the brake clip plays only when
-        // no "Player" controller was found.
-        if (!OppositeEngine)
+        // Only the player's train plays the brake clip.
+        if (!IsOppositeTrain)
         {
             audioBreak.PlayOneShot(SubwayBreak, 0.6f);
             
@@ -1316,6 +1315,9 @@ public class TrainController : MonoBehaviour {
     /// </summary>
     public void FixedUpdate()
     {
+        // Only the player's train adds to the score and distance.
+        if (IsOppositeTrain)
+            return;
         try
         {
             Score += Time.deltaTime * 0.000277778f * SplineCurvy.Speed * 6;
