@@ -398,7 +398,8 @@ public class GUIController : MonoBehaviour {
 
 	/// <summary>
 	/// Starts the train's own slow-down or speed-up coroutine toward zero depending on direction,
-	/// and records the slider value so StartTrain can tell which way to resume.
+	/// on the train in place of any still running, and records the slider value so StartTrain
+	/// knows the speed to resume.
 	/// </summary>
 	public void StopTrain()
 	{
@@ -406,19 +407,20 @@ public class GUIController : MonoBehaviour {
 			return;
 		StopSpeed = (int)SpeedSlider.value;
 		BreakesAdjusted = true;
+		Train.StopAllCoroutines();
 		if (Train.SplineCurvy.Speed > 0.00f)
 		{
-			StartCoroutine(Train.SlowerWait());
+			Train.StartCoroutine(Train.SlowerWait());
 		}
 		else if (Train.SplineCurvy.Speed < 0.00f)
 		{
-			StartCoroutine(Train.FasterWait());
+			Train.StartCoroutine(Train.FasterWait());
 		}
 		BreakesAdjusted = false;
 	}
 
 	/// <summary>
-	/// Resumes in the direction saved by StopTrain; a saved 0 does nothing.
+	/// Steps back to the speed saved by StopTrain; a saved 0 does nothing.
 	/// </summary>
 	public void StartTrain()
 	{
@@ -428,11 +430,11 @@ public class GUIController : MonoBehaviour {
 
 		if (StopSpeed > 0)
 		{
-			StartCoroutine(Train.FasterWait());
+			Train.StartCoroutine(Train.FasterWait(StopSpeed));
 		}
 		else if (StopSpeed < 0)
 		{
-			StartCoroutine(Train.SlowerWait());
+			Train.StartCoroutine(Train.SlowerWait(StopSpeed));
 		}
 		BreakesAdjusted = false;
 	}

@@ -151,6 +151,10 @@ public class DrivingTests : Session
         Assert.Equal(0f, Speed);
         Run("click tap", "press GUIController.Breaks", "wait 5");
         Assert.Equal(9f, Speed);
+        Run("key space", "wait 0.5", "key space", "wait 5");
+        Assert.Equal(0f, Speed);
+        Run("key space", "wait 5");
+        Assert.Equal(10f, Speed);
     }
 
     static string[] ShownCars(string screen) { return screen.Split('\n').Where(l => l.StartsWith("cars ")).ToArray(); }
