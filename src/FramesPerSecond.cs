@@ -35,7 +35,7 @@ public class FramesPerSecond : MonoBehaviour {
 	    {
 	        float fps = accum/frames;
 	        string format = System.String.Format("{0:F2}",fps);
-	        guiText.text = "" + format;
+	        guiText.text = format;
 
 	        // Any overshoot past zero is dropped, and a new interval starts.
 	        timeleft = updateInterval;

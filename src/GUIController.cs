@@ -53,10 +53,10 @@ public class GUIController : MonoBehaviour {
 		NightTimeWater = GameObject.FindGameObjectsWithTag("WaterNight");
 		WeatherText.text = thisLanguageManager.GetTextValue("MobileGUI.Day");
 		CameraText.text = thisLanguageManager.GetTextValue("MobileGUI.Outside");
-		CarsText.text = thisLanguageManager.GetTextValue("MobileGUI.Cars"); ;
-		EngineText.text = thisLanguageManager.GetTextValue("MobileGUI.Engine"); ;
-		MenuText.text = thisLanguageManager.GetTextValue("MobileGUI.Menu"); ;
-		LightsText.text = thisLanguageManager.GetTextValue("MobileGUI.Lights"); ;
+		CarsText.text = thisLanguageManager.GetTextValue("MobileGUI.Cars");
+		EngineText.text = thisLanguageManager.GetTextValue("MobileGUI.Engine");
+		MenuText.text = thisLanguageManager.GetTextValue("MobileGUI.Menu");
+		LightsText.text = thisLanguageManager.GetTextValue("MobileGUI.Lights");
 		if (Train.Subway)
         {
 			Train.TrainCameraIndex = 0;

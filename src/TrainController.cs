@@ -885,7 +885,7 @@ public class TrainController : MonoBehaviour {
 			"\n Main Menu: M";
 
         GUI.Box(new Rect((Screen.width - w) / 2, (Screen.height - h) / 2, 
-                         (float)w, h ), INSTRUCTIONS_TEXT);
+                         w, h ), INSTRUCTIONS_TEXT);
         if( GUI.Button(new Rect( Screen.width / 2 - ( 110 / 2), Screen.height / 2 + h / 2 - 30, 110, 25 ), "Close" )){
             InstructionsEnabled = false;
             
@@ -1263,7 +1263,7 @@ public class TrainController : MonoBehaviour {
     {
         PlayerPrefs.SetInt("Score", (int) Score);
         PlayerPrefs.SetInt("DistanceTraveled", (int)DistanceTraveled);
-        PlayerPrefs.SetInt("Crashes", (int) Crashes);
+        PlayerPrefs.SetInt("Crashes", Crashes);
 
         PlayerPrefs.Save();
         Application.LoadLevel(0);

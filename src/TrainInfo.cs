@@ -73,7 +73,7 @@ public class TrainInfo : MonoBehaviour
 
         // The cast truncates toward zero. For example, a spline speed of 10 gives 33.939, which is
         // shown as 33.
-        int Speed = (int)(SplineCurvy.Speed * 3.3939f); ;
+        int Speed = (int)(SplineCurvy.Speed * 3.3939f);
 
         //Speed to Display
         string SpeedDisplay = " " + thisLanguageManager.GetTextValue("MobileGUI.Speed") + " " + Speed + " kph";
@@ -96,7 +96,7 @@ public class TrainInfo : MonoBehaviour
             {
              // Converts the already truncated km/h value, so rounding happens twice. For example,
              // 33 km/h gives 20.5, which is shown as 20 mph.
-             Speed = (int)((int)Speed * 0.621371f);
+             Speed = (int)(Speed * 0.621371f);
 
                     SpeedDisplay = " " + thisLanguageManager.GetTextValue("MobileGUI.Speed") + " " + Speed + " mph";
 
