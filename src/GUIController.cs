@@ -131,10 +131,8 @@ public class GUIController : MonoBehaviour {
 
 		// The slider spans minus to plus the selected engine's top speed, so reverse speeds map to
 		// negative slider values.
-		float myspeed1 = Train.TrainInformation.TrainInformation[Train.SelectedEngine].CurvyTopSpeed * -1;
-		float myspeed2 = Train.TrainInformation.TrainInformation[Train.SelectedEngine].CurvyTopSpeed;
-		SpeedSlider.minValue = myspeed1;
-		SpeedSlider.maxValue = myspeed2;
+		SpeedSlider.minValue = Train.TrainInformation.TrainInformation[Train.SelectedEngine].CurvyTopSpeed * -1;
+		SpeedSlider.maxValue = Train.TrainInformation.TrainInformation[Train.SelectedEngine].CurvyTopSpeed;
 		// Values within 2 of zero on either side snap to 0, so a slightly moved slider still reads
 		// as stopped; for example 1.7 becomes 0 and -2.5 is kept.
 		if (SpeedSlider.value <= 2 && SpeedSlider.value > 0)

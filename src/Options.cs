@@ -24,13 +24,11 @@ public class Options : MonoBehaviour {
         // Leaderboards and RealSpeed default to true; only a stored "False" turns them off.
         Leaderboards = true;
         if(PlayerPrefs.HasKey("Leaderboards")) {
-            string lb = PlayerPrefs.GetString("Leaderboards");
-            if(lb == "False") Leaderboards = false;
+            if(PlayerPrefs.GetString("Leaderboards") == "False") Leaderboards = false;
         }
         RealSpeed = true;
         if(PlayerPrefs.HasKey("RealSpeed")) {
-            string lb = PlayerPrefs.GetString("RealSpeed");
-            if(lb == "False") RealSpeed = false;
+            if(PlayerPrefs.GetString("RealSpeed") == "False") RealSpeed = false;
         }
         // GetString returns an empty string, not null, for a missing key, so a first run keeps
         // the Low default.

@@ -6,21 +6,11 @@ public class ResizeTexture : MonoBehaviour {
 	/// Stretches the GUITexture to cover the whole screen from the origin.
 	/// </summary>
 	public void Start() {
-        float WindowWidth = Screen.width;
         Rect newSize = gameObject.guiTexture.pixelInset;
-        newSize.width = WindowWidth;
-        gameObject.guiTexture.pixelInset = newSize;
-        float WindowHeight = Screen.height;
-        newSize = gameObject.guiTexture.pixelInset;
-        newSize.height = WindowHeight;
-        gameObject.guiTexture.pixelInset = newSize;
-        float X = 0;
-        newSize = gameObject.guiTexture.pixelInset;
-        newSize.x = X;
-        gameObject.guiTexture.pixelInset = newSize;
-        float Y = 0;
-        newSize = gameObject.guiTexture.pixelInset;
-        newSize.y = Y;
+        newSize.width = Screen.width;
+        newSize.height = Screen.height;
+        newSize.x = 0;
+        newSize.y = 0;
         gameObject.guiTexture.pixelInset = newSize;
     }
 	
