@@ -108,7 +108,7 @@ public class CrashHandler : MonoBehaviour {
 		SplineCurvy.Speed = 0;
 
 		gameObject.AddComponent<Rigidbody>();
-		rigidbody.AddForce(transform.rigidbody.transform.forward * 400);
+		rigidbody.AddForce(transform.forward * 400);
 
 		// Crashed also stops Update from calling Crash again until AfterCrash clears it, so each
 		// crash is counted once.
@@ -119,14 +119,14 @@ public class CrashHandler : MonoBehaviour {
 
 		CarsWalker = GameObject.FindGameObjectsWithTag ("Cars");
 
-		foreach (GameObject trans in CarsWalker) {
+		foreach (GameObject car in CarsWalker) {
 					// colliders
-			TraverseHierarchy(trans.gameObject.transform);
+			TraverseHierarchy(car.transform);
 
-			trans.gameObject.AddComponent<Rigidbody>();
-			trans.gameObject.transform.rigidbody.AddForce(trans.gameObject.transform.forward * 400);
+			car.AddComponent<Rigidbody>();
+			car.rigidbody.AddForce(car.transform.forward * 400);
 
-			trans.GetComponent<SplineWalkerDistance>().enabled = false;
+			car.GetComponent<SplineWalkerDistance>().enabled = false;
 		}
 	}
 
@@ -164,12 +164,12 @@ public class CrashHandler : MonoBehaviour {
 
 			CarsWalker = GameObject.FindGameObjectsWithTag ("Cars");
 
-			foreach (GameObject trans in CarsWalker) {
+			foreach (GameObject car in CarsWalker) {
 				
-				trans.GetComponent<SplineWalkerDistance>().enabled = true;
-				trans.GetComponent<SplineWalkerDistance>().Speed = 1;
+				car.GetComponent<SplineWalkerDistance>().enabled = true;
+				car.GetComponent<SplineWalkerDistance>().Speed = 1;
 
-				Destroy(trans.gameObject.rigidbody);
+				Destroy(car.rigidbody);
 			}
 
 			Crashed = false;

@@ -191,17 +191,17 @@ public class GUIController : MonoBehaviour {
 		// marker does.
 		if (Train.SubwayStart != null)
 		{
-			float dist1 = Vector3.Distance(Train.transform.position, Train.SubwayStart.position);
-			float dist2 = Vector3.Distance(Train.transform.position, Train.SubwayExit.position);
+			float startDistance = Vector3.Distance(Train.transform.position, Train.SubwayStart.position);
+			float exitDistance = Vector3.Distance(Train.transform.position, Train.SubwayExit.position);
 			if (Train.SplineCurvy.Speed >= 0)
 			{
-				if (dist1 <= 10)
+				if (startDistance <= 10)
 				{
 					Train.Subway = true;
 					Train.TrainCameraIndex = 0;
 					ChangeCamera();
 				}
-				else if (dist2 <= 10)
+				else if (exitDistance <= 10)
 				{
 					Train.Subway = false;
 					Train.TrainCameraIndex = 5;
@@ -210,13 +210,13 @@ public class GUIController : MonoBehaviour {
 			}
 			else
 			{
-				if (dist2 <= 10)
+				if (exitDistance <= 10)
 				{
 					Train.Subway = true;
 					Train.TrainCameraIndex = 0;
 					ChangeCamera();
 				}
-				else if (dist1 <= 10)
+				else if (startDistance <= 10)
 				{
 					Train.Subway = false;
 					Train.TrainCameraIndex = 5;

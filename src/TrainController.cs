@@ -617,9 +617,9 @@ public class TrainController : MonoBehaviour {
         // first trigger within range returns true, and an empty set returns false.
         if (StationTriggers.Length > 0)
         {
-            foreach (GameObject tTransform in StationTriggers)
+            foreach (GameObject trigger in StationTriggers)
             {
-                float TDistance = Vector3.Distance(transform.position, tTransform.transform.position);
+                float TDistance = Vector3.Distance(transform.position, trigger.transform.position);
                 
                 if(TDistance<=Distance)
                 {
