@@ -3,7 +3,6 @@ using UnityEngine;
 
 [System.Serializable]
 public class SceneManager : MonoBehaviour {
-	public SceneManager() {}
 	public void Start() {
 		Resources.UnloadUnusedAssets();
 		// Stops the screen dimming during play.

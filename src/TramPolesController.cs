@@ -14,7 +14,7 @@ public class TramPolesController : MonoBehaviour
     void Start () {
 
         // systemMemorySize is in megabytes, so this branch matches 512 MB or less.
-        if (SystemInfo.systemMemorySize < (1024 / 2)+1)
+        if (SystemInfo.systemMemorySize < 513)
         {
             CullDistance = CullDistance / 1.5f;
         }
